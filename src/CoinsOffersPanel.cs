@@ -186,9 +186,9 @@ public class CoinsOffersPanel : MonoBehaviour
     public void checkTimeStatus()
     {
         checkDay();
-        // The free bonus becomes available again only after more than one whole hour (Hours >= 2)
-        // or any whole day.
-        if (Difference.Days > 0 || Difference.Hours > 1)
+        // The free bonus becomes available again once a whole hour (Hours >= 1) or any whole day
+        // has passed.
+        if (Difference.Days > 0 || Difference.Hours >= 1)
         {
             ref_timeRemaining.text = "50 dollars";
             interactTrue();

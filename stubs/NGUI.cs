@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UISprite: an empty component.
+using UnityEngine;
+
+public class UISprite : MonoBehaviour
+{
+}
