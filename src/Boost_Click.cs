@@ -45,13 +45,13 @@ public class Boost_Click : MonoBehaviour {
 	}
 	void OnPress(bool is_press)
 	{
-		if (is_press) {
+		if (is_press && Nitro_Value.fillAmount >= 0.15) {
 			
 			Boost_Is_Press = true;
 			// Each press starts another timer, and whichever ends first clears the boost and
 			// empties the gauge.
 			StartCoroutine (Make_It_Fasle (3f));
-			// The boost flag is set even when the gauge is below 0.15. Only the sound is skipped.
+			// A gauge below 0.15 gives neither the boost nor the sound.
 			if (Nitro_Value.fillAmount >= 0.15) {
 				AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
 			}
@@ -60,7 +60,7 @@ public class Boost_Click : MonoBehaviour {
 	}
 	public void prssedState(bool is_press)
 	{
-		if (is_press) {
+		if (is_press && Nitro_Value.fillAmount >= 0.15) {
 			
 			Boost_Is_Press = true;
 			StartCoroutine (Make_It_Fasle (3f));

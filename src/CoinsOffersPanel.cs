@@ -136,6 +136,8 @@ public class CoinsOffersPanel : MonoBehaviour
             {
                 GameController.Instance.storeManager.addCoins(50);
             }
+            // Written at the claim too, so Update keeps the bonus locked while the congrats panel is open.
+            updateTime();
         }
 
         ref_coinsParticles.SetActive(true);
@@ -153,8 +155,8 @@ public class CoinsOffersPanel : MonoBehaviour
         {
             ref_coinsParticles.SetActive(false);
             ref_congratesPanel.SetActive(false);
-            // Only the free bonus starts the cooldown, and the timestamp is written when the
-            // congrats panel is closed, not when the coins are added.
+            // Only the free bonus starts the cooldown, and the timestamp is written again when the
+            // congrats panel is closed, so the hour counts from then.
             startTimer();
         }
         else
@@ -285,6 +287,7 @@ public class CoinsOffersPanel : MonoBehaviour
             if (Zalrotro.IntegrationManager.Instance)
             {
 
+                Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack -= OnRewardedVideo;
                 Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack += OnRewardedVideo;
                 Zalrotro.IntegrationManager.Instance.ShowUnityAds_RewardedVideo("Cash", 100);
                 AudioSource.PlayClipAtPoint(CoinSound, Camera.main.transform.position);
@@ -295,6 +298,7 @@ public class CoinsOffersPanel : MonoBehaviour
             if (Zalrotro.IntegrationManager.Instance)
             {
                 Debug.Log("Inside WatchVideoo with " + btn_Index);
+                Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack -= OnRewardedVideo;
                 Zalrotro.IntegrationManager.Instance.OnRewardedVideoCallBack += OnRewardedVideo;
                 Zalrotro.IntegrationManager.Instance.ShowUnityAds_RewardedVideo("Cash", 250);
                 AudioSource.PlayClipAtPoint(CoinSound, Camera.main.transform.position);

@@ -80,12 +80,13 @@ public class GameTests
     }
 
     [Fact]
-    public void LowGaugeBoostsWithoutSound()
+    public void LowGaugeGivesNoBoostOrSound()
     {
         Program.Nitro.Nitro_Value.fillAmount = 0.1f;
         Program.Play("Nitro OnPress true");
         Assert.DoesNotContain("sound Nitro", output.ToString());
-        Assert.True(Program.Nitro.Boost_Is_Press);
+        Assert.False(Program.Nitro.Boost_Is_Press);
+        Assert.Equal(0.1f, Program.Nitro.Blur_Handler.GetComponent<MotionBlur>().blurAmount);
     }
 
     [Fact]
@@ -125,6 +126,9 @@ public class GameTests
         Assert.True(button.interactable);
         Program.Play("CoinsOffers BtnClicked 0");
         Assert.Equal(50, Dollars);
+        Program.Play("CoinsOffers BtnClicked 0");
+        Assert.Equal(50, Dollars);
+        Assert.True(Program.Offers.ref_MiniPanel.activeSelf);
     }
 
     [Theory]
