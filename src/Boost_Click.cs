@@ -45,16 +45,14 @@ public class Boost_Click : MonoBehaviour {
 	}
 	void OnPress(bool is_press)
 	{
+		// A gauge below 0.15 gives neither the boost nor the sound.
 		if (is_press && Nitro_Value.fillAmount >= 0.15) {
 			
 			Boost_Is_Press = true;
 			// Each press starts another timer, and whichever ends first clears the boost and
 			// empties the gauge.
 			StartCoroutine (Make_It_Fasle (3f));
-			// A gauge below 0.15 gives neither the boost nor the sound.
-			if (Nitro_Value.fillAmount >= 0.15) {
-				AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
-			}
+			AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
 		}
 		print ("is press : " + is_press);
 	}
@@ -64,9 +62,7 @@ public class Boost_Click : MonoBehaviour {
 			
 			Boost_Is_Press = true;
 			StartCoroutine (Make_It_Fasle (3f));
-			if (Nitro_Value.fillAmount >= 0.15) {
-				AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
-			}
+			AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
 		}
 	}
 	public void diableState()
