@@ -51,7 +51,7 @@ public class Boost_Click : MonoBehaviour {
 			Boost_Is_Press = true;
 			// Each press starts another timer, and whichever ends first clears the boost and
 			// empties the gauge.
-			StartCoroutine (Make_It_Fasle (3f));
+			StartCoroutine (Make_It_False (3f));
 			AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
 		}
 		print ("is press : " + is_press);
@@ -61,14 +61,14 @@ public class Boost_Click : MonoBehaviour {
 		if (is_press && Nitro_Value.fillAmount >= 0.15) {
 			
 			Boost_Is_Press = true;
-			StartCoroutine (Make_It_Fasle (3f));
+			StartCoroutine (Make_It_False (3f));
 			AudioSource.PlayClipAtPoint (Nitro_Sound, Camera.main.transform.position);
 		}
 	}
 	public void diableState()
 	{
 	}
-	IEnumerator Make_It_Fasle(float sec)
+	IEnumerator Make_It_False(float sec)
 	{
 		yield return new WaitForSeconds(sec);
 		Boost_Is_Press = false;
