@@ -32,10 +32,10 @@ public class BaseUI : MonoBehaviour {
 		Time.timeScale = 1;
 		
 		GameObject ad = GameObject.FindGameObjectWithTag("Admob");
-		int add_is_bought = PlayerPrefs.GetInt("AddsBought", 0);
+		int ads_bought = PlayerPrefs.GetInt("AddsBought", 0);
 		// The ad shows only when an object tagged Admob exists and AddsBought is 0; an unset key
 		// counts as not bought.
-		if(ad != null && add_is_bought == 0)
+		if(ad != null && ads_bought == 0)
 		{
 			ad.SendMessage("ShowInterstitial");
 		}
@@ -47,8 +47,8 @@ public class BaseUI : MonoBehaviour {
 	{
 		Time.timeScale = 1;
 		GameObject ad = GameObject.FindGameObjectWithTag("Admob");
-		int add_is_bought = PlayerPrefs.GetInt("AddsBought", 0);
-		if(ad != null && add_is_bought == 0)
+		int ads_bought = PlayerPrefs.GetInt("AddsBought", 0);
+		if(ad != null && ads_bought == 0)
 		{
 			ad.SendMessage("ShowInterstitial");
 		}

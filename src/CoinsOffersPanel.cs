@@ -41,7 +41,7 @@ public class CoinsOffersPanel : MonoBehaviour
             instance = this;
         }
         // The tint reflects ad availability only at the moment the panel is enabled.
-        if (isAddAvailable())
+        if (isAdAvailable())
         {
             videoBtn.color = Color.white;
         }
@@ -233,7 +233,7 @@ public class CoinsOffersPanel : MonoBehaviour
     {
     }
 
-    private bool isAddAvailable()
+    private bool isAdAvailable()
     {
        
         if (Zalrotro.IntegrationManager.Instance.hasUnityAds_RewardedVideo())
