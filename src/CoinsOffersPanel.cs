@@ -225,8 +225,7 @@ public class CoinsOffersPanel : MonoBehaviour
             return;
 
         currentDate = System.DateTime.Now;
-        long temp = System.Convert.ToInt64(PlayerPrefs.GetString("NowDate"));
-        System.DateTime oldDate = System.DateTime.FromBinary(temp);
+        System.DateTime oldDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("NowDate")));
         Difference = currentDate.Subtract(oldDate);
     }
     public void showTapJOY()
